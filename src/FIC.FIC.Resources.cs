@@ -41,7 +41,7 @@ namespace DORBERIA.FIC
         private static void Load()
         {
             var uri = typeof(FICTextResources).Namespace + ".fictxt.dat";
-            using (Stream stm = System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream(uri))
+            using (Stream stm = Assembly.GetExecutingAssembly().GetManifestResourceStream(uri))
             using (BinaryReader br = new BinaryReader(stm, Encoding.UTF8))
             {
                 // The file starts with a string and a tick count; both are read only to move past
