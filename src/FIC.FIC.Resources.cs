@@ -13,7 +13,7 @@ namespace DORBERIA.FIC
         private const string DFT_LANGUAGE = "en";
         private const char LANGUAGE_SPCHAR = '-';
         private static Dictionary<string, _res> _resources = new Dictionary<string, _res>(StringComparer.OrdinalIgnoreCase);
-        private static object _sycobj = new object();
+        private static object _syncobj = new object();
         private static bool _loaded = false;
 
         #endregion
@@ -25,7 +25,7 @@ namespace DORBERIA.FIC
             // Double-checked load: only the first caller parses the file, the others wait on the
             // lock and then read the filled dictionary.
             if (!_loaded)
-                lock (_sycobj)
+                lock (_syncobj)
                     if (!_loaded)
                     {
                         Load();
