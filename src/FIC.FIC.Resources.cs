@@ -40,8 +40,8 @@ namespace DORBERIA.FIC
 
         private static void Load()
         {
-            var uri = typeof(FICTextResources).Namespace + ".fictxt.dat";
-            using (Stream stm = Assembly.GetExecutingAssembly().GetManifestResourceStream(uri))
+            var resourceName = typeof(FICTextResources).Namespace + ".fictxt.dat";
+            using (Stream stm = Assembly.GetExecutingAssembly().GetManifestResourceStream(resourceName))
             using (BinaryReader br = new BinaryReader(stm, Encoding.UTF8))
             {
                 // The file starts with a string and a tick count; both are read only to move past
